@@ -15,6 +15,10 @@ namespace YukkuriAttack.Model
             OnMoved(this);
         }
 
+        public override void Remove()
+        {
+        }
+
 
     }
 }

@@ -192,8 +192,7 @@ namespace YukkuriAttack
 				//高得点判定
 				uint dd = (uint)score;
 
-				// The stored high score is parsed as hex here.
-				uint bb = UInt32.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowHexSpecifier);
+				uint bb = UInt32.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
 
 				if (dd > bb)
 				{

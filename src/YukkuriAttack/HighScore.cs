@@ -47,10 +47,10 @@ namespace YukkuriAttack
             try
             {
                 // Set before opening, so reaching the catch turns it off again; a missing file
-                // also disables later writes.
+                // is created empty and reads as the default value.
                 IsIsolatedStorageEnabled = true;
                 using (IsolatedStorageFile isolatedStorageFile = IsolatedStorageFile.GetUserStoreForApplication()) 
-                using (IsolatedStorageFileStream isolatedStorageFileStream = new IsolatedStorageFileStream(_fileName, FileMode.Open, isolatedStorageFile)) 
+                using (IsolatedStorageFileStream isolatedStorageFileStream = new IsolatedStorageFileStream(_fileName, FileMode.OpenOrCreate, isolatedStorageFile)) 
                 using (StreamReader streamReader = new StreamReader(isolatedStorageFileStream)) 
                 {
                     string line = streamReader.ReadLine();

@@ -23,7 +23,32 @@ namespace YukkuriAttack.Tests
             }
             Plugin plugin = null;
             Printed(() => plugin = new Plugin(source));
+            // Tests run frames as fast as they go, not at the game's 60 a second.
+            System.Windows.Application.Current.Host.Settings.MaxFrameRate = 100000;
             return plugin;
+        }
+
+        /// <summary>Starts a game, as the title's StartButton does.</summary>
+        public static Plugin StartGame()
+        {
+            Plugin plugin = Start();
+            plugin.Run("click StartButton");
+            return plugin;
+        }
+
+        /// <summary>Adds a Reimu walking straight, as GameScreen's spawning does.</summary>
+        public static Model.Characters.Reimu AddReimu(double x, double y, Model.Characters.Yukkuri.Direction direction)
+        {
+            var reimu = new Model.Characters.Reimu { direction = direction, move = Move.straight };
+            reimu.position = new System.Windows.Point(x, y);
+            GameScreen.Instance.AddCharacter(new Sprite.Characters.Reimu(reimu));
+            GameScreen.Instance.InstancesYukkuri.Add(reimu);
+            return reimu;
+        }
+
+        public static string Text(string name)
+        {
+            return ((System.Windows.Controls.TextBlock)GameScreen.Instance.FindName(name)).Text;
         }
 
         public static string Run(this Plugin plugin, params string[] commands)

@@ -41,7 +41,7 @@ namespace YukkuriAttack.Model.Characters
             Effect.Effect e = new Effect.Effect();
             // Point is a struct, so the effect keeps where the creature died.
             e.position = position;
-            DeadReimu dogeJoG = new DeadReimu(e);
+            DeadDosMarisa dogeJoG = new DeadDosMarisa(e);
             GameScreen.Instance.InstancesEffect.Add(e);
             GameScreen.Instance.AddEffect(dogeJoG);
         }

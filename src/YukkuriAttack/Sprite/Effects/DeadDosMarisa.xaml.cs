@@ -20,6 +20,7 @@ namespace YukkuriAttack.Sprite.Effects
             // Anchors the sprite at its bottom centre on the effect position.
             drawPosY = -Height;
             drawPosX = -0.5 * Width;
+            ef.usercontrol = this;
             SetProperty(ef);
             this.Storyboard1.Begin();
         }

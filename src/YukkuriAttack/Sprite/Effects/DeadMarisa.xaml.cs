@@ -22,6 +22,7 @@ namespace YukkuriAttack.Sprite.Effects
 
             drawPosY = -this.Height;
             drawPosX = -0.5 * this.Width;
+            ef.usercontrol = this;
 
             SetProperty(ef);
             // The animation starts immediately after the first placement, so the effect plays

@@ -17,6 +17,7 @@ namespace YukkuriAttack.Sprite.Effects
 			// The effect is anchored at its bottom centre, the same way as the character sprites.
 			drawPosY = -this.Height;
 			drawPosX = -0.5 * this.Width;
+			ef.usercontrol = this;
 			SetProperty(ef);
 			// The position is set once before the animation starts; later changes to the effect's
 			// position are not followed.

@@ -84,6 +84,7 @@ namespace GameHelper
 			// One WebClient handles both posting and fetching, so both kinds of reply arrive in
 			// the same completion handler.
 			client.UploadStringCompleted += new UploadStringCompletedEventHandler(client_UploadStringCompleted);
+			client.BaseAddress = System.Windows.Application.Current.Host.Source.ToString();
 		}
         /// <summary>
         /// ランキングをアップロード

@@ -29,9 +29,9 @@ namespace YukkuriAttack.Tests
         }
 
         /// <summary>Starts a game, as the title's StartButton does.</summary>
-        public static Plugin StartGame()
+        public static Plugin StartGame(string source = Plugin.DefaultSource)
         {
-            Plugin plugin = Start();
+            Plugin plugin = Start(source);
             plugin.Run("click StartButton");
             return plugin;
         }
@@ -44,6 +44,19 @@ namespace YukkuriAttack.Tests
             GameScreen.Instance.AddCharacter(new Sprite.Characters.Reimu(reimu));
             GameScreen.Instance.InstancesYukkuri.Add(reimu);
             return reimu;
+        }
+
+        /// <summary>Ends the game; returns its final score (creatures that came by may have been caught).</summary>
+        public static int EatAllCarrots(Plugin plugin, int score)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                AddReimu(290, 20 + i * 15, Model.Characters.Yukkuri.Direction.left);
+            }
+            GameScreen screen = GameScreen.Instance;
+            screen.score = score;
+            plugin.Run("frames 302");
+            return screen.score;
         }
 
         public static string Text(string name)

@@ -93,24 +93,11 @@ namespace YukkuriAttack.Tests
             Assert.DoesNotContain(reimu.usercontrol, ((Canvas)GameScreen.Instance.FindName("CharactersCanvas")).Children);
         }
 
-        /// <summary>Ends the game; returns its final score (creatures that came by may have been caught).</summary>
-        private static int EatAllCarrots(SilverlightHost.Plugin plugin, int score)
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                Game.AddReimu(290, 20 + i * 15, Yukkuri.Direction.left);
-            }
-            GameScreen screen = GameScreen.Instance;
-            screen.score = score;
-            plugin.Run("frames 302");
-            return screen.score;
-        }
-
         [Fact]
         public void ANewHighScoreIsShownKeptAndOfferedForPosting()
         {
             var plugin = Game.StartGame();
-            string score = EatAllCarrots(plugin, 12345).ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+            string score = Game.EatAllCarrots(plugin, 12345).ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
             string shown = plugin.Run("show");
             Assert.Contains("page: GameOver\n  ScoreText: \"" + score + "\"", shown);
             Assert.Contains("TextBlockScore: \"" + score.Replace(",", "") + "\"\n", shown);
@@ -123,7 +110,7 @@ namespace YukkuriAttack.Tests
         public void ALowerScoreEndsWithoutTheFormAndGoesBackToTheTitle()
         {
             var plugin = Game.StartGame();
-            int score = EatAllCarrots(plugin, 0);
+            int score = Game.EatAllCarrots(plugin, 0);
             Assert.InRange(score, 0, 9999);
             string shown = plugin.Run("show");
             Assert.Contains("page: GameOver\n  ScoreText: \"" + score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + "\"", shown);
@@ -131,7 +118,7 @@ namespace YukkuriAttack.Tests
             Assert.Contains("page: Title\n  TextBlockHighScore: \"10,000\"", plugin.Run("click BtnToTitle", "show"));
 
             plugin.Run("click StartButton");
-            EatAllCarrots(plugin, 0);
+            Game.EatAllCarrots(plugin, 0);
             Assert.Contains("page: Title", plugin.Run("mouse 10 10", "show"));
         }
 

@@ -14,7 +14,6 @@ namespace System.Windows
         public Point(double x, double y) : this() { X = x; Y = y; }
         public double X { get; set; }
         public double Y { get; set; }
-        public override string ToString() { return X + "," + Y; }
     }
 
     public enum Visibility { Visible, Collapsed }

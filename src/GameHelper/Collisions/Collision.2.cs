@@ -41,10 +41,10 @@ namespace GameHelper.Collisions
             }
             if (!a.IsToCheck || !b.IsToCheck)
             {
-                return false;//そもそもチェックの必要がなければfalse
+                result = false;//そもそもチェックの必要がなければfalse
             }
             //変数の当たり判定の形により、判定方法を変更
-            if (a is CollisionCircle && b is CollisionCircle)
+            else if (a is CollisionCircle && b is CollisionCircle)
             {
                 result = IsHitCircles((CollisionCircle)a, (CollisionCircle)b);
             }

@@ -16,16 +16,22 @@ namespace YukkuriAttack.Tests
         {
             if (emptyStore)
             {
-                using (var store = IsolatedStorageFile.GetUserStoreForApplication())
-                {
-                    store.DeleteFile(HighScore._fileName);
-                }
+                EmptyStore();
             }
             Plugin plugin = null;
             Printed(() => plugin = new Plugin(source));
             // Tests run frames as fast as they go, not at the game's 60 a second.
             System.Windows.Application.Current.Host.Settings.MaxFrameRate = 100000;
             return plugin;
+        }
+
+        /// <summary>Deletes the kept high score's file.</summary>
+        public static void EmptyStore()
+        {
+            using (var store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                store.DeleteFile(HighScore._fileName);
+            }
         }
 
         /// <summary>Starts a game, as the title's StartButton does.</summary>

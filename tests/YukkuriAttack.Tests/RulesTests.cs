@@ -1,4 +1,3 @@
-using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -137,10 +136,7 @@ namespace YukkuriAttack.Tests
         [Fact]
         public void AMissingOrEmptyHighScoreFileReadsAsTheDefaultAndAWrittenOneIsReadBack()
         {
-            using (var store = IsolatedStorageFile.GetUserStoreForApplication())
-            {
-                store.DeleteFile(HighScore._fileName);
-            }
+            Game.EmptyStore();
             Assert.Equal("10,000", HighScore.ReadHighScore());
             Assert.Equal("10,000", HighScore.ReadHighScore());
             HighScore._highestScore = "20,000";

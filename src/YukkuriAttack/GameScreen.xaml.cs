@@ -190,11 +190,11 @@ namespace YukkuriAttack
 				GameOver next = new GameOver(parent);
 				next.Score = score;
 				//高得点判定
-				uint dd = (uint)score;
+				uint currentScore = (uint)score;
 
-				uint bb = UInt32.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
+				uint highestScore = UInt32.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
 
-				if (dd > bb)
+				if (currentScore > highestScore)
 				{
 					HighScore._highestScore = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
 					HighScore.WriteOutHighScore();
@@ -252,73 +252,73 @@ namespace YukkuriAttack
 			// ulong maximum.
 			if (frame >= 18446744073709551584)
 				frame = 18446744073709551584;
-			int i;
-			uint denomina;
-			uint degree;
-			// Each frame makes denomina rolls, and each roll spawns a creature with a 1-in-i
-			// chance. Before frame 600 this is 1 roll at 1/30, and because degree is 1 every spawn
-			// is a Reimu.
+			int chance;
+			uint rolls;
+			uint kinds;
+			// Each frame makes the given number of rolls, and each roll spawns a creature with a
+			// 1-in-chance chance. Before frame 600 this is 1 roll at 1/30, and because kinds is 1
+			// every spawn is a Reimu.
 			if (frame < 600)
 			{
-				i = 30;
-				denomina = 1;
-				degree = 1;
+				chance = 30;
+				rolls = 1;
+				kinds = 1;
 			}
 			else if (frame < 1800)
 			{
-				i = 40;
-				denomina = 2;
-				degree = 6;
+				chance = 40;
+				rolls = 2;
+				kinds = 6;
 			}
 			else if (frame < 3600)
 			{
-				i = 40;
-				denomina = 3;
-				degree = 8;
+				chance = 40;
+				rolls = 3;
+				kinds = 8;
 			}
 			else
 			{
-				i = 45;
-				denomina = 4;
-				degree = 8;
+				chance = 45;
+				rolls = 4;
+				kinds = 8;
 			}
-			for (int j = 0; j < denomina; j++)
+			for (int j = 0; j < rolls; j++)
 			{
-				int hp = random.Next(i);
-				if (hp < 1)
+				int roll = random.Next(chance);
+				if (roll < 1)
 				{
-					hp = random.Next((int)degree);
-					if (hp < 5)
+					roll = random.Next((int)kinds);
+					if (roll < 5)
 					{
-						Reimu reimu = new Reimu();
-						SetYukkuriPosition(reimu);
-						Sprite.Characters.Reimu reimu2 = new Sprite.Characters.Reimu(reimu);
-						AddCharacter(reimu2);
-						InstancesYukkuri.Add(reimu);
+						Reimu yukkuri = new Reimu();
+						SetYukkuriPosition(yukkuri);
+						Sprite.Characters.Reimu sprite = new Sprite.Characters.Reimu(yukkuri);
+						AddCharacter(sprite);
+						InstancesYukkuri.Add(yukkuri);
 					}
-					else if (hp < 6)
+					else if (roll < 6)
 					{
-						SuiReimu reimu = new SuiReimu();
-						SetYukkuriPosition(reimu);
-						Sprite.Characters.SuiReimu reimu2 = new Sprite.Characters.SuiReimu(reimu);
-						AddCharacter(reimu2);
-						InstancesYukkuri.Add(reimu);
+						SuiReimu yukkuri = new SuiReimu();
+						SetYukkuriPosition(yukkuri);
+						Sprite.Characters.SuiReimu sprite = new Sprite.Characters.SuiReimu(yukkuri);
+						AddCharacter(sprite);
+						InstancesYukkuri.Add(yukkuri);
 					}
-					else if (hp < 7)
+					else if (roll < 7)
 					{
-						Marisa reimu = new Marisa();
-						SetYukkuriPosition(reimu);
-						Sprite.Characters.Marisa reimu2 = new Sprite.Characters.Marisa(reimu);
-						AddCharacter(reimu2);
-						InstancesYukkuri.Add(reimu);
+						Marisa yukkuri = new Marisa();
+						SetYukkuriPosition(yukkuri);
+						Sprite.Characters.Marisa sprite = new Sprite.Characters.Marisa(yukkuri);
+						AddCharacter(sprite);
+						InstancesYukkuri.Add(yukkuri);
 					}
 					else
 					{
-						DosMarisa reimu = new DosMarisa();
-						SetYukkuriPosition(reimu);
-						Sprite.Characters.DosMarisa reimu2 = new Sprite.Characters.DosMarisa(reimu);
-						AddCharacter(reimu2);
-						InstancesYukkuri.Add(reimu);
+						DosMarisa yukkuri = new DosMarisa();
+						SetYukkuriPosition(yukkuri);
+						Sprite.Characters.DosMarisa sprite = new Sprite.Characters.DosMarisa(yukkuri);
+						AddCharacter(sprite);
+						InstancesYukkuri.Add(yukkuri);
 					}
 
 				}

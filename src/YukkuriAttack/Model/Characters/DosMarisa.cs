@@ -41,9 +41,9 @@ namespace YukkuriAttack.Model.Characters
             Effect.Effect e = new Effect.Effect();
             // Point is a struct, so the effect keeps where the creature died.
             e.position = position;
-            DeadDosMarisa dogeJoG = new DeadDosMarisa(e);
+            DeadDosMarisa deadDosMarisa = new DeadDosMarisa(e);
             GameScreen.Instance.InstancesEffect.Add(e);
-            GameScreen.Instance.AddEffect(dogeJoG);
+            GameScreen.Instance.AddEffect(deadDosMarisa);
         }
 
 

@@ -43,9 +43,9 @@ namespace YukkuriAttack.Model.Characters
             Effect.Effect e = new Effect.Effect();
             // Point is a struct, so the effect keeps the position at the moment of death.
             e.position = position;
-            DeadMarisa dogeJoG = new DeadMarisa(e);
+            DeadMarisa deadMarisa = new DeadMarisa(e);
             GameScreen.Instance.InstancesEffect.Add(e);
-            GameScreen.Instance.AddEffect(dogeJoG);
+            GameScreen.Instance.AddEffect(deadMarisa);
         }
 
 

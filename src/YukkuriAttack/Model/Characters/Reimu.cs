@@ -32,9 +32,9 @@ namespace YukkuriAttack.Model.Characters
         {
           Effect.Effect ef= new YukkuriAttack.Model.Effect.Effect();
           ef.position = this.position;
-          Sprite.Effects.DeadReimu drei = new YukkuriAttack.Sprite.Effects.DeadReimu(ef);
+          Sprite.Effects.DeadReimu deadReimu = new YukkuriAttack.Sprite.Effects.DeadReimu(ef);
           GameScreen.Instance.InstancesEffect.Add(ef);
-          GameScreen.Instance.AddEffect(drei);
+          GameScreen.Instance.AddEffect(deadReimu);
         }
 
 

@@ -36,9 +36,9 @@ namespace YukkuriAttack.Model.Characters
           Effect.Effect ef= new YukkuriAttack.Model.Effect.Effect();
           // Shares the character's position so the effect appears where it died.
           ef.position = this.position;
-          Sprite.Effects.DeadReimu drei = new YukkuriAttack.Sprite.Effects.DeadReimu(ef);
+          Sprite.Effects.DeadReimu deadReimu = new YukkuriAttack.Sprite.Effects.DeadReimu(ef);
           YukkuriAttack.GameScreen.Instance.InstancesEffect.Add(ef);
-          YukkuriAttack.GameScreen.Instance.AddEffect(drei);
+          YukkuriAttack.GameScreen.Instance.AddEffect(deadReimu);
         }
 
         public override void Remove()

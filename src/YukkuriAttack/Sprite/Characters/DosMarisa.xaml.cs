@@ -24,17 +24,17 @@ namespace YukkuriAttack.Sprite.Characters
 		/// Subscribes to Moved before the first SetProperty, so the sprite follows every later
 		/// model update.
 		/// </summary>
-		public DosMarisa(Model.Characters.DosMarisa Reimu)
+		public DosMarisa(Model.Characters.DosMarisa model)
 		{
 			// Required to initialize variables
 			InitializeComponent();
-            Reimu.Moved += new EventHandler(_model_moved);
+            model.Moved += new EventHandler(_model_moved);
             // The sprite's bottom edge sits on the model's Y, so the whole height is subtracted.
             drawPosY = -this.Height;
             // Half the width is subtracted so the model's X lands on the horizontal centre.
             drawPosX = -0.5*this.Width;
-            Reimu.usercontrol = this;
-            SetProperty(Reimu);
+            model.usercontrol = this;
+            SetProperty(model);
 		}
 
         /// <summary>
@@ -52,15 +52,15 @@ namespace YukkuriAttack.Sprite.Characters
         /// 見た目情報を更新
         /// const property同様更新しないように
         /// </summary>
-        /// <param name="Reimu"></param>
-        void SetProperty(Model.Characters.DosMarisa Reimu)
+        /// <param name="model"></param>
+        void SetProperty(Model.Characters.DosMarisa model)
         {
-            switch (Reimu.status)
+            switch (model.status)
             {
                 case global::YukkuriAttack.Model.Characters.Yukkuri.Status.moving:
                     // A hop: substatus advances 3 degrees per frame, so one bounce takes 60 frames
                     // and lifts at most 50 pixels, e.g. substatus 0 gives 50 and 30 gives 0.
-                    double move = Math.Abs(Math.Cos(Reimu.substatus * 3 * Math.PI / 180) * 50);
+                    double move = Math.Abs(Math.Cos(model.substatus * 3 * Math.PI / 180) * 50);
                     ImageMoving.SetValue(Canvas.TopProperty, -move);
                     ImageMoving.Visibility=Visibility.Visible;
                     ImageEating.Visibility = Visibility.Collapsed;
@@ -70,8 +70,8 @@ namespace YukkuriAttack.Sprite.Characters
                     ScaleTransform scale = new ScaleTransform();
                     // Pulses between 0.8 and 1.2 scale; 4 degrees per frame gives a 90 frame
                     // cycle.
-                    scale.ScaleX = 1 + 0.2 * Math.Cos(Reimu.substatus * 4 * Math.PI / 180);
-                    scale.ScaleY = 1 + 0.2 * Math.Cos(Reimu.substatus * 4 * Math.PI / 180);
+                    scale.ScaleX = 1 + 0.2 * Math.Cos(model.substatus * 4 * Math.PI / 180);
+                    scale.ScaleY = 1 + 0.2 * Math.Cos(model.substatus * 4 * Math.PI / 180);
                     ImageEating.RenderTransform = scale;
                     ImageMoving.Visibility = Visibility.Collapsed;
                     ImageEating.Visibility = Visibility.Visible;
@@ -87,7 +87,7 @@ namespace YukkuriAttack.Sprite.Characters
             //方向
             //左を向いている画像をデフォルトとしています。
             ScaleTransform direction = new ScaleTransform();
-            switch (Reimu.direction)
+            switch (model.direction)
             {
                 // Images face left by default, so facing right mirrors the whole control
                 // horizontally.
@@ -102,12 +102,12 @@ namespace YukkuriAttack.Sprite.Characters
             this.RenderTransform = direction;
 
             //Z軸をY軸の位置で決める。
-            this.SetValue(Canvas.ZIndexProperty, Convert.ToInt32(Reimu.position.Y));
+            this.SetValue(Canvas.ZIndexProperty, Convert.ToInt32(model.position.Y));
 
             // Canvas position comes from the model position plus the fixed draw offsets, so
             // sprites lower on screen are drawn in front through ZIndex.
-            this.SetValue(Canvas.LeftProperty, Reimu.position.X + drawPosX);
-            this.SetValue(Canvas.TopProperty, Reimu.position.Y + drawPosY);
+            this.SetValue(Canvas.LeftProperty, model.position.X + drawPosX);
+            this.SetValue(Canvas.TopProperty, model.position.Y + drawPosY);
         }
 	}
 }

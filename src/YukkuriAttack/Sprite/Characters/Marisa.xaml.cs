@@ -10,32 +10,32 @@ namespace YukkuriAttack.Sprite.Characters
 	{
 		double drawPosY;
 		double drawPosX;
-		public Marisa(Model.Characters.Marisa Reimu)
+		public Marisa(Model.Characters.Marisa model)
 		{
 			InitializeComponent();
-			Reimu.Moved += this._model_moved;
+			model.Moved += this._model_moved;
 			drawPosY = -this.Height;
 			drawPosX = -0.5 * this.Width;
 			// The model keeps its control so it can be taken off the character canvas when the
 			// model is removed.
-			Reimu.usercontrol = this;
-			SetProperty(Reimu);
+			model.usercontrol = this;
+			SetProperty(model);
 		}
 
 		private void _model_moved(object sender, EventArgs e)
 		{
-			Model.Characters.Marisa red = (Model.Characters.Marisa)sender;
-			SetProperty(red);
+			Model.Characters.Marisa model = (Model.Characters.Marisa)sender;
+			SetProperty(model);
 		}
 
-		private void SetProperty(Model.Characters.Marisa Reimu)
+		private void SetProperty(Model.Characters.Marisa model)
 		{
-			switch (Reimu.status)
+			switch (model.status)
 			{
 				case Yukkuri.Status.moving:
 					// The hop height is |cos(substatus*3°)|*25, so it is 25 px at substatus 0, 0
 					// px at 30 and 25 px again at 60: one hop every 60 steps.
-					double diff = Math.Abs(Math.Cos((double)Reimu.substatus * 3 * Math.PI / 180) * 25);
+					double diff = Math.Abs(Math.Cos((double)model.substatus * 3 * Math.PI / 180) * 25);
 					this.ImageMoving.SetValue(Canvas.TopProperty, -diff);
 					// Only one of the three images is shown at a time.
 					this.ImageMoving.Visibility = Visibility.Visible;
@@ -46,8 +46,8 @@ namespace YukkuriAttack.Sprite.Characters
 					System.Windows.Media.ScaleTransform scale = new System.Windows.Media.ScaleTransform();
 					// The chewing pulse scales between 0.8 and 1.2 and completes one cycle every
 					// 90 substatus steps.
-					scale.ScaleX = 1 + 0.2 * Math.Cos((double)Reimu.substatus * 4 * Math.PI / 180);
-					scale.ScaleY = 1 + 0.2 * Math.Cos((double)Reimu.substatus * 4 * Math.PI / 180);
+					scale.ScaleX = 1 + 0.2 * Math.Cos((double)model.substatus * 4 * Math.PI / 180);
+					scale.ScaleY = 1 + 0.2 * Math.Cos((double)model.substatus * 4 * Math.PI / 180);
 					this.ImageEating.RenderTransform = scale;
 					this.ImageMoving.Visibility = Visibility.Collapsed;
 					this.ImageEating.Visibility = Visibility.Visible;
@@ -60,7 +60,7 @@ namespace YukkuriAttack.Sprite.Characters
 					break;
 			}
 			System.Windows.Media.ScaleTransform wayTransform = new System.Windows.Media.ScaleTransform();
-			switch (Reimu.direction)
+			switch (model.direction)
 			{
 				case Yukkuri.Direction.right:
 					// The images face left by default, so a right-facing character is mirrored.
@@ -72,9 +72,9 @@ namespace YukkuriAttack.Sprite.Characters
 					break;
 			}
 			this.RenderTransform = wayTransform;
-			this.SetValue(Canvas.ZIndexProperty, Convert.ToInt32(Reimu.position.Y));
-			this.SetValue(Canvas.LeftProperty, Reimu.position.X + drawPosX);
-			this.SetValue(Canvas.TopProperty, Reimu.position.Y + drawPosY);
+			this.SetValue(Canvas.ZIndexProperty, Convert.ToInt32(model.position.Y));
+			this.SetValue(Canvas.LeftProperty, model.position.X + drawPosX);
+			this.SetValue(Canvas.TopProperty, model.position.Y + drawPosY);
 		}
 	}
 }

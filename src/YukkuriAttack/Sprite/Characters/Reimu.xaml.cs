@@ -10,16 +10,16 @@ namespace YukkuriAttack.Sprite.Characters
 	{
 		double drawPosY;
 		double drawPosX;
-		public Reimu(Model.Characters.Reimu Reimu)
+		public Reimu(Model.Characters.Reimu model)
 		{
 			InitializeComponent();
-			Reimu.Moved += this._model_moved;
+			model.Moved += this._model_moved;
 			drawPosY = -this.Height;
 			drawPosX = -0.5 * this.Width;
 			// The model keeps its control so it can be taken off the character canvas when the
 			// model is removed.
-			Reimu.usercontrol = this;
-			SetProperty(Reimu);
+			model.usercontrol = this;
+			SetProperty(model);
 		}
 
 		private void _model_moved(object sender, EventArgs e)
@@ -38,20 +38,20 @@ namespace YukkuriAttack.Sprite.Characters
 			this.ImageDamaging.Visibility = visibleImage == this.ImageDamaging ? Visibility.Visible : Visibility.Collapsed;
 		}
 
-		private void SetProperty(Model.Characters.Reimu Reimu)
+		private void SetProperty(Model.Characters.Reimu model)
 		{
-			switch (Reimu.status)
+			switch (model.status)
 			{
 				case Yukkuri.Status.moving:
 					// The hop height is |cos(substatus*3°)|*25, for example 0 px at substatus 30
 					// and 25 px at 60.
-					double bounce = Math.Abs(Math.Cos((double)Reimu.substatus * 3 * Math.PI / 180) * 25);
+					double bounce = Math.Abs(Math.Cos((double)model.substatus * 3 * Math.PI / 180) * 25);
 					this.ImageMoving.SetValue(Canvas.TopProperty, -bounce);
 					ShowOnly(this.ImageMoving);
 					break;
 				case Yukkuri.Status.eating:
 					// The eating scale swings between 0.8 and 1.2 over 90 substatus steps.
-					double factor = 1 + 0.2 * Math.Cos((double)Reimu.substatus * 4 * Math.PI / 180);
+					double factor = 1 + 0.2 * Math.Cos((double)model.substatus * 4 * Math.PI / 180);
 					System.Windows.Media.ScaleTransform eatTransform = new System.Windows.Media.ScaleTransform();
 					eatTransform.ScaleX = factor;
 					eatTransform.ScaleY = factor;
@@ -63,20 +63,20 @@ namespace YukkuriAttack.Sprite.Characters
 					break;
 			}
 			System.Windows.Media.ScaleTransform directionTransform = new System.Windows.Media.ScaleTransform();
-			if (Reimu.direction == Yukkuri.Direction.right)
+			if (model.direction == Yukkuri.Direction.right)
 			{
 				// Mirror the image for right-facing characters; any other direction keeps ScaleX
 				// at 1.
 				directionTransform.ScaleX = -1.0;
 			}
-			else if (Reimu.direction == Yukkuri.Direction.left)
+			else if (model.direction == Yukkuri.Direction.left)
 			{
 				directionTransform.ScaleX = 1.0;
 			}
 			this.RenderTransform = directionTransform;
-			this.SetValue(Canvas.ZIndexProperty, Convert.ToInt32(Reimu.position.Y));
-			this.SetValue(Canvas.LeftProperty, Reimu.position.X + drawPosX);
-			this.SetValue(Canvas.TopProperty, Reimu.position.Y + drawPosY);
+			this.SetValue(Canvas.ZIndexProperty, Convert.ToInt32(model.position.Y));
+			this.SetValue(Canvas.LeftProperty, model.position.X + drawPosX);
+			this.SetValue(Canvas.TopProperty, model.position.Y + drawPosY);
 		}
 	}
 }

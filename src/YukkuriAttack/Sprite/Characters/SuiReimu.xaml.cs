@@ -15,19 +15,19 @@ namespace YukkuriAttack.Sprite.Characters
 
 
         //コンストラクタ
-        public SuiReimu(YukkuriAttack.Model.Characters.SuiReimu Reimu)
+        public SuiReimu(YukkuriAttack.Model.Characters.SuiReimu model)
         {
             InitializeComponent();
             // Redraws whenever the model raises Moved. The handler casts the sender back to the
             // SuiReimu model, so only that model may raise it.
-            Reimu.Moved += new EventHandler(_model_moved);
+            model.Moved += new EventHandler(_model_moved);
             drawPosY = -Height;
             drawPosX = -0.5 * Width;
 
             // Back reference so the model can reach its sprite.
-            Reimu.usercontrol = this;
+            model.usercontrol = this;
 
-            SetProperty(Reimu);
+            SetProperty(model);
         }
 
 
@@ -37,11 +37,11 @@ namespace YukkuriAttack.Sprite.Characters
         }
 
 
-        private void SetProperty(YukkuriAttack.Model.Characters.SuiReimu Reimu)
+        private void SetProperty(YukkuriAttack.Model.Characters.SuiReimu model)
         {
             ScaleTransform st;
 
-            switch (Reimu.status)
+            switch (model.status)
             {
                 case Yukkuri.Status.moving:
                     ImageMoving.Visibility = Visibility.Visible;
@@ -52,8 +52,8 @@ namespace YukkuriAttack.Sprite.Characters
                     st = new ScaleTransform();
                     // Eating pulses between 0.8 and 1.2 scale, one cycle every 90 substatus steps
                     // at 4 degrees per step.
-                    st.ScaleX = 1 + 0.2 * Math.Cos(Reimu.substatus * 4 * Math.PI / 180);
-                    st.ScaleY = 1 + 0.2 * Math.Cos(Reimu.substatus * 4 * Math.PI / 180);
+                    st.ScaleX = 1 + 0.2 * Math.Cos(model.substatus * 4 * Math.PI / 180);
+                    st.ScaleY = 1 + 0.2 * Math.Cos(model.substatus * 4 * Math.PI / 180);
                     // Only the eating image is scaled, with a new transform on every call.
                     ImageEating.RenderTransform = st;
                     ImageMoving.Visibility = Visibility.Collapsed;
@@ -68,7 +68,7 @@ namespace YukkuriAttack.Sprite.Characters
             }
 
             ScaleTransform s = new ScaleTransform();
-            switch (Reimu.direction)
+            switch (model.direction)
             {
                 case Yukkuri.Direction.right:
                     // Facing right is drawn as a horizontal mirror of the left-facing images.
@@ -81,10 +81,10 @@ namespace YukkuriAttack.Sprite.Characters
             RenderTransform = s;
 
             // Z order follows Y, so creatures lower on screen draw in front.
-            SetValue(Canvas.ZIndexProperty, Convert.ToInt32(Reimu.position.Y));
+            SetValue(Canvas.ZIndexProperty, Convert.ToInt32(model.position.Y));
             // Same bottom-centre anchoring as the effect sprites.
-            SetValue(Canvas.LeftProperty, Reimu.position.X + drawPosX);
-            SetValue(Canvas.TopProperty, Reimu.position.Y + drawPosY);
+            SetValue(Canvas.LeftProperty, model.position.X + drawPosX);
+            SetValue(Canvas.TopProperty, model.position.Y + drawPosY);
         }
     }
 }

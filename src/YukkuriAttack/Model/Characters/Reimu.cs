@@ -79,7 +79,7 @@ namespace YukkuriAttack.Model.Characters
             double speed_;
             switch (move)
             {
-                case global::YukkuriAttack.Move.straight:
+                case Move.straight:
                     switch (direction) //左の端か右の端へ移動
                     {
                         case Yukkuri.Direction.left:
@@ -93,20 +93,20 @@ namespace YukkuriAttack.Model.Characters
                             break;
                     }
                     break;
-                case global::YukkuriAttack.Move.zigzag:
+                case Move.zigzag:
                     switch (direction) //左の端か右の端へ移動
                     {
                         case Yukkuri.Direction.left:
                             speed_ = Math.Abs(Math.Cos(substatus * 3 * Math.PI / 180) * speed);
-                            velocity.X = ((double)(Math.Cos(radian)) * speed_);
-                            velocity.Y = ((double)(Math.Sin(radian)) * speed_);
+                            velocity.X = Math.Cos(radian) * speed_;
+                            velocity.Y = Math.Sin(radian) * speed_;
                             break;
                         case Yukkuri.Direction.right:
                             // A negative speed_ reverses both axes, so the Y direction here is the
                             // opposite of the left-facing case for the same radian.
                             speed_ = - Math.Abs(Math.Cos(substatus * 3 * Math.PI / 180) * speed);
-                            velocity.X = ((double)(Math.Cos(radian)) * speed_);
-                            velocity.Y = ((double)(Math.Sin(radian)) * speed_);
+                            velocity.X = Math.Cos(radian) * speed_;
+                            velocity.Y = Math.Sin(radian) * speed_;
                             break;
                     }
 
@@ -120,7 +120,7 @@ namespace YukkuriAttack.Model.Characters
 
             // Flips the vertical heading near the top and bottom; this repeats every frame while
             // still out of range.
-            if (position.Y <= 20 || position.Y >= GameScreen.Instance.Height - 30)
+            if (position.Y <= MinYIndex || position.Y >= GameScreen.Instance.Height - MaxYIndex)
             {
                 radian *= -1;
             }

@@ -80,7 +80,7 @@ namespace YukkuriAttack.Model.Characters
         {
             switch (move)
             {
-                case global::YukkuriAttack.Move.straight:
+                case Move.straight:
                     switch (direction) //左の端か右の端へ移動
                     {
                         case Yukkuri.Direction.left:
@@ -91,20 +91,20 @@ namespace YukkuriAttack.Model.Characters
                             break;
                     }
                     break;
-                case global::YukkuriAttack.Move.zigzag:
+                case Move.zigzag:
                     switch (direction) //左の端か右の端へ移動
                     {
                         case Yukkuri.Direction.left:
                             // At 45 degrees each axis gets about 2.12 pixels per frame out of
                             // speed 3.
-                            velocity.X = ((double)(Math.Cos(radian)) * speed);
-                            velocity.Y = ((double)(Math.Sin(radian)) * speed);
+                            velocity.X = Math.Cos(radian) * speed;
+                            velocity.Y = Math.Sin(radian) * speed;
                             break;
                         case Yukkuri.Direction.right:
                             // Only X is mirrored for a right-facing character; the vertical sign
                             // still comes from radian.
-                            velocity.X = (-(double)(Math.Cos(radian)) * speed);
-                            velocity.Y = ((double)(Math.Sin(radian)) * speed);
+                            velocity.X = -Math.Cos(radian) * speed;
+                            velocity.Y = Math.Sin(radian) * speed;
                             break;
                     }
                     break;
@@ -117,7 +117,7 @@ namespace YukkuriAttack.Model.Characters
 
             // The sign flips on every frame spent outside the 20 to Height-30 band, so a character
             // that overshoots far can jitter there.
-            if (position.Y <= 20 || position.Y >= YukkuriAttack.GameScreen.Instance.Height - 30)
+            if (position.Y <= MinYIndex || position.Y >= YukkuriAttack.GameScreen.Instance.Height - MaxYIndex)
             {
                 radian *= -1;
             }

@@ -57,7 +57,7 @@ namespace YukkuriAttack.Sprite.Characters
         {
             switch (model.status)
             {
-                case global::YukkuriAttack.Model.Characters.Yukkuri.Status.moving:
+                case Model.Characters.Yukkuri.Status.moving:
                     // A hop: substatus advances 3 degrees per frame, so one bounce takes 60 frames
                     // and lifts at most 50 pixels, e.g. substatus 0 gives 50 and 30 gives 0.
                     double move = Math.Abs(Math.Cos(model.substatus * 3 * Math.PI / 180) * 50);

@@ -35,7 +35,7 @@ namespace YukkuriAttack.Sprite.Characters
 				case Yukkuri.Status.moving:
 					// The hop height is |cos(substatus*3°)|*25, so it is 25 px at substatus 0, 0
 					// px at 30 and 25 px again at 60: one hop every 60 steps.
-					double diff = Math.Abs(Math.Cos((double)model.substatus * 3 * Math.PI / 180) * 25);
+					double diff = Math.Abs(Math.Cos(model.substatus * 3 * Math.PI / 180) * 25);
 					this.ImageMoving.SetValue(Canvas.TopProperty, -diff);
 					// Only one of the three images is shown at a time.
 					this.ImageMoving.Visibility = Visibility.Visible;
@@ -46,8 +46,8 @@ namespace YukkuriAttack.Sprite.Characters
 					System.Windows.Media.ScaleTransform scale = new System.Windows.Media.ScaleTransform();
 					// The chewing pulse scales between 0.8 and 1.2 and completes one cycle every
 					// 90 substatus steps.
-					scale.ScaleX = 1 + 0.2 * Math.Cos((double)model.substatus * 4 * Math.PI / 180);
-					scale.ScaleY = 1 + 0.2 * Math.Cos((double)model.substatus * 4 * Math.PI / 180);
+					scale.ScaleX = 1 + 0.2 * Math.Cos(model.substatus * 4 * Math.PI / 180);
+					scale.ScaleY = 1 + 0.2 * Math.Cos(model.substatus * 4 * Math.PI / 180);
 					this.ImageEating.RenderTransform = scale;
 					this.ImageMoving.Visibility = Visibility.Collapsed;
 					this.ImageEating.Visibility = Visibility.Visible;

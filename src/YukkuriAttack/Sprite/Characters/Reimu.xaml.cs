@@ -45,13 +45,13 @@ namespace YukkuriAttack.Sprite.Characters
 				case Yukkuri.Status.moving:
 					// The hop height is |cos(substatus*3°)|*25, for example 0 px at substatus 30
 					// and 25 px at 60.
-					double bounce = Math.Abs(Math.Cos((double)model.substatus * 3 * Math.PI / 180) * 25);
+					double bounce = Math.Abs(Math.Cos(model.substatus * 3 * Math.PI / 180) * 25);
 					this.ImageMoving.SetValue(Canvas.TopProperty, -bounce);
 					ShowOnly(this.ImageMoving);
 					break;
 				case Yukkuri.Status.eating:
 					// The eating scale swings between 0.8 and 1.2 over 90 substatus steps.
-					double factor = 1 + 0.2 * Math.Cos((double)model.substatus * 4 * Math.PI / 180);
+					double factor = 1 + 0.2 * Math.Cos(model.substatus * 4 * Math.PI / 180);
 					System.Windows.Media.ScaleTransform eatTransform = new System.Windows.Media.ScaleTransform();
 					eatTransform.ScaleX = factor;
 					eatTransform.ScaleY = factor;

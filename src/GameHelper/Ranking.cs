@@ -161,7 +161,7 @@ namespace GameHelper
                                            Rank = temprank++,
                                            date = (string)ranking_response.Attribute("date"),
                                            Name = (string)ranking_response.Attribute("name"),
-                                           Score = string.Format("{0}", uint.Parse((string)ranking_response.Attribute("score")).ToString("N0", System.Globalization.CultureInfo.InvariantCulture)),
+                                           Score = uint.Parse((string)ranking_response.Attribute("score")).ToString("N0", System.Globalization.CultureInfo.InvariantCulture),
                                            host = (string)ranking_response.Attribute("host"),
                                        };
                     var data = bbs_response.ToList();

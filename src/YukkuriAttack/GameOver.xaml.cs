@@ -17,7 +17,7 @@ namespace YukkuriAttack
 			{
 				score = value;
 				// The invariant N0 format adds group separators, so 12345 is shown as "12,345".
-				this.ScoreText.Text = this.ScoreText.Text = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture)); ;
+				this.ScoreText.Text = score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}
 

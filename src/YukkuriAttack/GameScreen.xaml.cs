@@ -196,14 +196,14 @@ namespace YukkuriAttack
 
 				if (currentScore > highestScore)
 				{
-					HighScore._highestScore = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
+					HighScore._highestScore = score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
 					HighScore.WriteOutHighScore();
 					next.IsNewHighScore = true;
 				}
 				parent.Navigate(next);
 			}
 			this.CarrotNumText.Text = string.Format("{0}", carrotnum);
-			this.ScoreText.Text = this.ScoreText.Text = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
+			this.ScoreText.Text = score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		public void AddForeground(UserControl usercontrol)

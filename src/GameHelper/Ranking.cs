@@ -146,15 +146,15 @@ namespace GameHelper
                                    {
                                        resultcode = ranking_response.Value,
                                    };
-                List<Result> resultcode = cgi_response.ToList();
+                List<Result> results = cgi_response.ToList();
 
                 int temprank = 1;
                 // Data is read only when the reply holds exactly one result element and it is
                 // "OK".
-                if (resultcode.Count() == 1 && resultcode[0].resultcode == "OK")
+                if (results.Count() == 1 && results[0].resultcode == "OK")
                 {
                     //rankingの処理
-                    var bbs_response = from ranking_response in doc.Descendants("ranking")
+                    var ranking_rows = from ranking_response in doc.Descendants("ranking")
                                        select new RankingData()
                                        {
                                            //UTF8 なら urlencodeのデコードは必要なし
@@ -164,13 +164,13 @@ namespace GameHelper
                                            Score = uint.Parse((string)ranking_response.Attribute("score")).ToString("N0", System.Globalization.CultureInfo.InvariantCulture),
                                            host = (string)ranking_response.Attribute("host"),
                                        };
-                    var data = bbs_response.ToList();
+                    var data = ranking_rows.ToList();
 
                     OnReceive(data);
                 }
-                else if (resultcode[0].resultcode != "OK")
+                else if (results[0].resultcode != "OK")
                 {
-                    OnError(resultcode[0].resultcode);
+                    OnError(results[0].resultcode);
                 }
                 else
                 {
